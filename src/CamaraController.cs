@@ -1,0 +1,20 @@
+/*
+ * Fits the main camera's view to FixedScreenWidth/100 units wide: at 1080 by 1920, 720/1080 × 1920
+ * / 2 / 100 = 6.4.
+ */
+using UnityEngine;
+
+public class CamaraController : MonoBehaviour
+{
+    public float FixedScreenWidth = 720;
+
+
+    void Awake()
+    {
+        var device_width = Screen.width;
+        var adjusted_height = FixedScreenWidth / device_width;
+        var adjusted_width = Screen.height * adjusted_height;
+        var positive_size = adjusted_width / 2.0f / 100.0f;
+        Camera.main.orthographicSize = positive_size;
+    }
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class Hint : MonoBehaviour {
+
+    public SpriteRenderer CurrentSprite;
+    public Animation CurrentAnimation;
+    public Sprite RedSprite;
+    public Sprite GreenSprite;
+    public Sprite BlueSprite;
+    public Sprite YellowSprite;
+    public Sprite PinkSprite;
+
+    public void Show(Vector3 currentPos, Vector3 directionVector, NodeType nodeType)
+    {
+        switch (nodeType)
+        {
+            case NodeType.Blue     : CurrentSprite.sprite = BlueSprite   ; break;
+            case NodeType.Green    : CurrentSprite.sprite = GreenSprite  ; break;
+            case NodeType.Pink     : CurrentSprite.sprite = PinkSprite   ; break;
+            case NodeType.Red      : CurrentSprite.sprite = RedSprite    ; break;
+            case NodeType.Yellow   : CurrentSprite.sprite = YellowSprite ; break;
+       }
+        CurrentSprite.enabled = true;
+        gameObject.SetActive(true);
+
+        AnimationCurve curveX = AnimationCurve.EaseInOut(0.0f, currentPos.x, 1.0f, directionVector.x);
+        AnimationCurve curveY = AnimationCurve.EaseInOut(0.0f, currentPos.y, 1.0f, directionVector.y);
+        string clipName = "HintIndicator";
+        AnimationClip animationClip = CurrentAnimation.GetClip(clipName);
+
+        if (animationClip != null)
+        {
+            animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", curveX);
+            animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", curveY);
+            CurrentAnimation.Play(clipName);
+        }
+    }
+
+    public void Hide()
+    {
+        CurrentSprite.enabled = false;
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class InAppPersistence
+{
+
+    public static bool IsProductPurchased(InAppProductName inAppProductName)
+    {
+        InAppPurchase inAppPurchaseStatus = (InAppPurchase)PlayerPrefs.GetInt(inAppProductName.ToString(), 1);
+
+        bool flag = inAppPurchaseStatus == InAppPurchase.Purchased ? true : false;
+
+        return flag;
+    }
+
+    public static void SetProductPurchased(InAppProductName inAppProductName)
+    {
+        PlayerPrefs.SetInt(inAppProductName.ToString(), (int)InAppPurchase.Purchased);
+    }
+
+    public static void SetProductConsumed(InAppProductName inAppProductName)
+    {
+        PlayerPrefs.SetInt(inAppProductName.ToString(), (int)InAppPurchase.NonPurchased);
+    }
+}

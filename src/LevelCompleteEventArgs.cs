@@ -1,0 +1,11 @@
+using System;
+
+public class LevelCompleteEventArgs : EventArgs
+{
+	public GameStatus CurrentGameStatus;
+
+	public LevelCompleteEventArgs(GameStatus currentGameStatus)
+	{
+		this.CurrentGameStatus = currentGameStatus;
+	}
+}
