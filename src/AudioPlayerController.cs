@@ -101,9 +101,9 @@ public class AudioPlayerController : MonoBehaviour
             AudioSource audioSource = ExtAudioSource.AudioSource;
             audioSource.gameObject.SetActive(true);
             audioSource.clip = audioClipInfo.AudioClip;
-            // A looping Background source keeps playing, so RefreshPool never frees it until it is
+            // A looping Loop source keeps playing, so RefreshPool never frees it until it is
             // stopped.
-            audioSource.loop = audioClipInfo.AudioClipType == AudioClipType.Background ? true : false;
+            audioSource.loop = audioClipInfo.AudioClipType == AudioClipType.Loop ? true : false;
             // Reads the stored setting so sounds started after MuteAudio also play muted.
             audioSource.mute = IsSoundMute() == BoolValue.True ? true : false;
             PlayingAudioSourceList.Add(ExtAudioSource);

@@ -124,7 +124,7 @@ public class GameSceneController : MonoBehaviour
 
     protected void InAppPurchaseSuccessEventListener(object sender, PurchaseResultEventArgs args)
     {
-        if (args.InAppProductName == InAppProductName.Pro && args.InAppResult == PurchaseResult.Sucess)
+        if (args.InAppProductName == InAppProductName.Pro && args.InAppResult == InAppResult.Success)
         {
             PlayerPrefData.SetGameVersion(GameVersion.Pro);
             RestartLevelAction(true);
@@ -324,7 +324,7 @@ public class GameSceneController : MonoBehaviour
         CounterController.StartCounter();
         TimmerController.StartTimer();
 
-        bool userPlayMode = (CurrentLevel.GamePlayMode == GamePlayMode.Score ||
+        bool userPlayMode = (CurrentLevel.GamePlayMode == GamePlayMode.Default ||
                              CurrentLevel.GamePlayMode == GamePlayMode.Counter) ? true : false;
         if (SuccessCount % CommonSettings.PopUpSuccessIndex == 0 &&
                 userPlayMode && !PopUpViewed &&

@@ -1,5 +1,5 @@
 /*
- * Plays the click sound, then loads the level selection scene by its GameScene index.
+ * Plays the click sound, then loads the level selection scene by its SceneIndex build index.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -13,6 +13,6 @@ public class HomeSceneController : MonoBehaviour {
 			AudioPlayerController.Instance.PlayAudioClip (AudioClipName.ButtonClick, 0f);
 		}
 
-		SceneManager.LoadScene ((int)GameScene.LevelSelection);
+		SceneManager.LoadScene ((int)SceneIndex.LevelSelectionScene);
 	}
 }

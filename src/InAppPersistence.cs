@@ -7,18 +7,18 @@ public class InAppPersistence
     {
         InAppPurchase inAppPurchaseStatus = (InAppPurchase)PlayerPrefs.GetInt(inAppProductName.ToString(), 1);
 
-        bool flag = inAppPurchaseStatus == InAppPurchase.Purchased ? true : false;
+        bool flag = inAppPurchaseStatus == InAppPurchase.True ? true : false;
 
         return flag;
     }
 
     public static void SetProductPurchased(InAppProductName inAppProductName)
     {
-        PlayerPrefs.SetInt(inAppProductName.ToString(), (int)InAppPurchase.Purchased);
+        PlayerPrefs.SetInt(inAppProductName.ToString(), (int)InAppPurchase.True);
     }
 
     public static void SetProductConsumed(InAppProductName inAppProductName)
     {
-        PlayerPrefs.SetInt(inAppProductName.ToString(), (int)InAppPurchase.NonPurchased);
+        PlayerPrefs.SetInt(inAppProductName.ToString(), (int)InAppPurchase.False);
     }
 }

@@ -46,12 +46,12 @@ public class LevelSelectionSceneController : MonoBehaviour {
 	private IEnumerator LoadTutorialScene()
 	{
 		yield return new WaitForSeconds (0.1f);
-		SceneManager.LoadScene ((int)GameScene.Tutorial);
+		SceneManager.LoadScene ((int)SceneIndex.TutorialScene);
 	}
 
 	private IEnumerator LoadGameScene()
 	{
 		yield return new WaitForSeconds (0.1f);
-		SceneManager.LoadScene ((int)GameScene.Game);
+		SceneManager.LoadScene ((int)SceneIndex.GameScene);
 	}
 }

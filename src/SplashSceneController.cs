@@ -1,5 +1,5 @@
 /*
- * Waits Delay seconds, starts the background music, then loads the home scene by its GameScene
+ * Waits Delay seconds, starts the background music, then loads the home scene by its SceneIndex build
  * index.
  */
 using System.Collections;
@@ -18,6 +18,6 @@ public class SplashSceneController : MonoBehaviour {
 		yield return new WaitForSeconds (Delay);
 		AudioPlayerController.Instance.PlayAudioClip (AudioClipName.BGMusic, 0.2f);
 		yield return new WaitForSeconds (0.1f);
-		SceneManager.LoadScene ((int)GameScene.Home);
+		SceneManager.LoadScene ((int)SceneIndex.HomeScene);
 	}
 }

@@ -19,7 +19,7 @@ public class TutorialSceneControlroller : MonoBehaviour {
 	}
 	protected void PlayBtnClickedEventListener(object sender, System.EventArgs args)
 	{
-		SceneManager.LoadScene ((int)GameScene.Game);
+		SceneManager.LoadScene ((int)SceneIndex.GameScene);
 	}
 
 	private void OnDestroy()

@@ -1,0 +1,8 @@
+using System;
+
+public class AdViewedEventArgs : EventArgs
+{
+	public AdType CurrentAddType;
+
+	public ViewedStatus CurrentViewedStatus;
+}
