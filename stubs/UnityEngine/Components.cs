@@ -226,10 +226,15 @@ namespace UnityEngine
 
     public static class GUI
     {
-        /// <summary>True in the frame in which the host clicks the button with this label.</summary>
+        /// <summary>True once, in the frame in which the host clicks the button with this label.</summary>
         public static bool Button(Rect position, string text)
         {
-            return text == Player.GuiClick;
+            if (text != Player.GuiClick)
+            {
+                return false;
+            }
+            Player.GuiClick = null;
+            return true;
         }
     }
 }

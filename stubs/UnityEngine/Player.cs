@@ -49,7 +49,7 @@ namespace UnityEngine
         /// <summary>The build index of the loaded scene, -1 before the first load.</summary>
         public static int Scene { get; private set; } = -1;
 
-        /// <summary>The label of the GUI button the host clicks in the next frame.</summary>
+        /// <summary>The label of the GUI button the host clicks in the next frame; GUI.Button takes it.</summary>
         public static string GuiClick;
 
         public static void Register(int buildIndex, Action builder)
@@ -138,7 +138,6 @@ namespace UnityEngine
                 }
             }
             Send("OnGUI");
-            GuiClick = null;
             EndFrame();
         }
 
