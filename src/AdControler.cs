@@ -238,6 +238,7 @@ public class AdControler : MonoBehaviour
 
     private void OnAdmobInterstitialLoaded(object sender, EventArgs args)
     {
+        OnAdLoaded(adLoadedEventArgs);
     }
 
     private void OnAdmobInterstitialFailedToLoad(object sender, EventArgs args)

@@ -51,7 +51,7 @@ public class Demo : MonoBehaviour
         if (GUI.Button(new Rect(110, 10, 100, 50), "Prev"))
         {
             int currentValue = (int)nodeMergeType;
-            if (currentValue >= 0)
+            if (currentValue > 0)
             {
                 currentValue--;
             }

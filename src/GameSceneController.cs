@@ -351,6 +351,6 @@ public class GameSceneController : MonoBehaviour
 
     public void DEBUGSKIPLEVEL()
     {
-        
+        NextLevelAction();
     }
 }

@@ -259,6 +259,11 @@ public class InAppPurchaseController : MonoBehaviour, IStoreListener
                 break;
             }
         }
+
+        InAppLoader.Show();
+
+        purchaseInProgress = true;
+        storeController.InitiatePurchase(product);
     }
 
     public void PurchaseProduct(InAppProductName productName)

@@ -27,18 +27,10 @@ public class NodeVarientContainer : MonoBehaviour
             levelRowSize += ConstantValue.TotalReservedHud;
             float levelColSize = colCount * dataReff.NodeWidth + colCount * dataReff.DeltaX;
 
-            // The first fitting variant decides: a fit at index 0 returns it, a later fit returns
-            // the entry after it, and no fit returns entry 0.
+            // The first fitting variant is returned, and no fit returns entry 0.
             if (levelRowSize <= height && levelColSize <= width)
             {
-                if (i == 0)
-                {
-                    selectedData = dataReff;
-                }
-                else
-                {
-                    selectedData = NodeVarientDataList[i + 1];
-                }
+                selectedData = dataReff;
                 break;
             }
         }

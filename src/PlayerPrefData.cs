@@ -1,8 +1,9 @@
 /*
  * Stores all saved progress in PlayerPrefs: a status per level under LevelStatus_ plus the index,
  * LastLockedLevelIndex, skip and hint counts, game version and total stars. A level's status only
- * rises. Raising a status of 1 advances LastLockedLevelIndex and writes status 1 there, and each
- * rise to 3 or more adds stars. Missing keys read as 0, and counts never go below 0.
+ * rises. Raising a status of 1 unlocks the next level, if it is locked, and raises
+ * LastLockedLevelIndex to it, and each rise to 3 or more adds stars. Missing keys read as 0, and
+ * counts never go below 0.
  */
 using UnityEngine;
 
@@ -60,14 +61,15 @@ public static class PlayerPrefData
             UpdateTotalStar(prevStatus, (int)currentStatus);
         }
 
-        // The level opened is LastLockedLevelIndex + 1 taken from the counter, not levelIndex + 1;
-        // status 1 is written directly there.
+        // A first win opens the level after this one; a status already saved there is kept.
         if (prevStatus == 1 && (int)currentStatus > 1)
         {
-            var lockedIndex = PlayerPrefs.GetInt(LastLockedLevelIndex, 0);
-            lockedIndex++;
-            PlayerPrefs.SetInt(LastLockedLevelIndex, lockedIndex);
-            PlayerPrefs.SetInt(LevelStatusValue + lockedIndex, 1);
+            var nextIndex = levelIndex + 1;
+            SetLastLockedLevelIndex(nextIndex);
+            if (GetLevelStatus(nextIndex) == LevelStatus.Locked)
+            {
+                PlayerPrefs.SetInt(LevelStatusValue + nextIndex, 1);
+            }
         }
 
         // Only logs; a level with no saved status still gets the higher status stored above.
