@@ -134,7 +134,7 @@ public static class Host
         }
         foreach (ScrollSnap snap in Object.FindObjectsOfType<ScrollSnap>())
         {
-            text.AppendLine("page " + (snap.CurrentPage + 1) + " of " + snap.PageCount);
+            text.AppendLine("page: " + (snap.CurrentPage + 1) + " of " + snap.PageCount);
         }
         foreach (AudioButton sound in Object.FindObjectsOfType<AudioButton>())
         {

@@ -70,7 +70,7 @@ public static class Scenes
             {
                 AudioClipName = clipName,
                 AudioClipType = music ? AudioClipType.Loop : AudioClipType.OneTime,
-                AudioClip = AudioClip.Create(clipName.ToString(), music ? 44100 * 60 : 22050, 1, 44100, false)
+                AudioClip = AudioClip.Create(clipName.ToString(), music ? 44100 * 10 : 22050, 1, 44100, false)
             });
         }
         Add<AdControler>("AdControler").AddSettings = Load<AddSettings>("AddSettings.json");

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api). Nothing goes over a network:
- * a load answers half a second of game time later, failing when it was made while offline; an
- * interstitial shown is closed by its viewer one second later.
+ * a load answers half a second of game time later, failing when the device was offline as it was
+ * made or is offline as it answers; an interstitial shown is closed by its viewer one second later.
  */
 using System;
 using UnityEngine;
@@ -50,8 +50,8 @@ namespace GoogleMobileAds.Api
                 {
                     return;
                 }
-                loaded = !offline;
-                if (offline)
+                loaded = !offline && Application.internetReachability != NetworkReachability.NotReachable;
+                if (!loaded)
                 {
                     OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "Network Error" });
                 }
