@@ -101,7 +101,7 @@ public class AudioPlayerController : MonoBehaviour
             AudioSource audioSource = ExtAudioSource.AudioSource;
             audioSource.gameObject.SetActive(true);
             audioSource.clip = audioClipInfo.AudioClip;
-            // A looping Loop source keeps playing, so RefreshPool never frees it until it is
+            // A Loop source keeps playing, so RefreshPool never frees it until it is
             // stopped.
             audioSource.loop = audioClipInfo.AudioClipType == AudioClipType.Loop ? true : false;
             // Reads the stored setting so sounds started after MuteAudio also play muted.

@@ -1,6 +1,6 @@
 /*
- * Waits Delay seconds, starts the background music, then loads the home scene by its SceneIndex build
- * index.
+ * Waits Delay seconds, starts the background music, then loads the home scene by its SceneIndex
+ * build index.
  */
 using System.Collections;
 using System.Collections.Generic;

@@ -48,10 +48,10 @@ namespace UnityEngine
             return (T)Player.Clone(original);
         }
 
-        /// <summary>Destroys the object at the end of the frame.</summary>
+        /// <summary>Destroys the GameObject at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
-            Player.doomed.Add(obj);
+            Player.doomed.Add((GameObject)obj);
         }
 
         /// <summary>Keeps the object's root, and so all under it, through scene loads.</summary>

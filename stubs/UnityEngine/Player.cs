@@ -37,7 +37,7 @@ namespace UnityEngine
         public const float FrameTime = 0.05f;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<Object> doomed = new List<Object>();
+        internal static readonly List<GameObject> doomed = new List<GameObject>();
         internal static readonly List<Timer> timers = new List<Timer>();
         private static readonly List<Coroutine> routines = new List<Coroutine>();
         private static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
@@ -93,6 +93,7 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Runs one frame of FrameTime game time.</summary>
         public static void Frame()
         {
             frameCount++;
@@ -116,9 +117,10 @@ namespace UnityEngine
                 }
             }
             routines.RemoveAll(routine => routine.done);
+            timers.RemoveAll(timer => timer.owner?.destroyed == true);
             foreach (Timer timer in timers.ToArray())
             {
-                if (timer.owner?.destroyed == true || timer.due > Time.time)
+                if (timer.due > Time.time)
                 {
                     continue;
                 }
@@ -129,7 +131,6 @@ namespace UnityEngine
                     timers.Remove(timer);
                 }
             }
-            timers.RemoveAll(timer => timer.owner?.destroyed == true);
             foreach (Behaviour component in objects.ToArray().SelectMany(go => go.components.OfType<Behaviour>().ToArray()))
             {
                 if (component.isActiveAndEnabled && !(component is MonoBehaviour))
@@ -167,17 +168,9 @@ namespace UnityEngine
 
         private static void EndFrame()
         {
-            foreach (Object obj in doomed.ToArray())
+            foreach (GameObject go in doomed.ToArray())
             {
-                if (obj is GameObject go)
-                {
-                    Kill(go);
-                }
-                else if (obj is Component component && !obj.destroyed)
-                {
-                    component.gameObject.components.Remove(component);
-                    Finish(component);
-                }
+                Kill(go);
             }
             doomed.Clear();
             if (pendingScene < 0)
