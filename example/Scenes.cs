@@ -86,7 +86,7 @@ public static class Scenes
     private static void BuildLevelSelection()
     {
         var scene = Add<LevelSelectionSceneController>("LevelSelectionSceneController");
-        scene.IndivitualLevelList = LevelButtons(scene);
+        scene.IndivitualLevelList = LevelButtons(scene, LoadAll<LevelData>("Levels.json").Count);
     }
 
     private static void BuildTutorial()
@@ -190,7 +190,7 @@ public static class Scenes
 
         ui.LevelSelectionScreen = UIScreen<LevelSelectionScreenController>("LevelSelection", canvas);
         var levelSelection = ui.LevelSelectionScreen.gameObject.AddComponent<LevelSelectionController>();
-        levelSelection.IndivitualLevelList = LevelButtons(levelSelection);
+        levelSelection.IndivitualLevelList = LevelButtons(levelSelection, level.LevelDataContainer.LevelDataList.Count);
 
         var indicator = Add<TargetIndicator>("TargetIndicator", canvas);
         indicator.TileColorRefresher = Tile(Obj("Target", indicator));
@@ -333,10 +333,10 @@ public static class Scenes
         return panel;
     }
 
-    private static List<IndivitualLevel> LevelButtons(Component parent)
+    private static List<IndivitualLevel> LevelButtons(Component parent, int count)
     {
         var list = new List<IndivitualLevel>();
-        for (int i = 1; i <= LoadAll<LevelData>("Levels.json").Count; i++)
+        for (int i = 1; i <= count; i++)
         {
             var button = Btn("Level" + i, parent, null);
             var level = button.gameObject.AddComponent<IndivitualLevel>();
