@@ -267,11 +267,6 @@ namespace UnityEngine
         {
             get { return children.Count; }
         }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
     }
 
     public class RectTransform : Transform
