@@ -2,7 +2,8 @@
  * Runs the game's adverts as one object that survives scene loads. InitaliseAds must be called
  * first: it copies the Android IDs from AddSettings, then sets up an AdMob banner, an AdMob
  * full-screen ad and Unity Ads video. The banner and full-screen ads load themselves and reload
- * after a failure or a close, and a timer retries a banner request that was put off while offline.
+ * after a failure or a close, and a timer retries a banner request or full-screen ad that was put
+ * off while offline.
  * Callers check the loaded queries before showing a full-screen or video ad, and learn the outcome
  * through the static AdViewed event, whose single argument object is reused and updated before
  * each raise.
@@ -50,6 +51,10 @@ public class AdControler : MonoBehaviour
     private bool addMobBannerQueue = false;
 
     private InterstitialAd addMobInterstitial;
+    /// <summary>
+    /// Set when the interstitial is created offline; NetworkConnectionCheck polls it and creates
+    /// the interstitial once the device is online.
+    /// </summary>
     private bool addMobInterstitialQueue = false;
 
     #endregion
@@ -110,12 +115,15 @@ public class AdControler : MonoBehaviour
 
     private void NetworkConnectionCheck()
     {
-        // While offline the queue flag stays set and the next tick tries again.
+        // While offline the queue flags stay set and the next tick tries again.
         if (Application.internetReachability == NetworkReachability.NotReachable)
             return;
 
         if (addMobBannerQueue == true)
             RequestBannerAds();
+
+        if (addMobInterstitialQueue == true)
+            InitaliseInterstitialAdds();
     }
 
     public void DummyInitalise()
@@ -187,6 +195,7 @@ public class AdControler : MonoBehaviour
             addMobBanner.OnAdLoaded -= OnAdmobBannerLoaded;
             addMobBanner.OnAdFailedToLoad -= OnAdmobBannerFailedToLoad;
             addMobBanner.Destroy();
+            addMobBanner = null;
         }
     }
 
@@ -297,12 +306,14 @@ public class AdControler : MonoBehaviour
 
     public void DestroyInterstitialAdds()
     {
+        addMobInterstitialQueue = false;
         if (addMobInterstitial != null)
         {
             addMobInterstitial.OnAdLoaded -= OnAdmobInterstitialLoaded;
             addMobInterstitial.OnAdFailedToLoad -= OnAdmobInterstitialFailedToLoad;
             addMobInterstitial.OnAdClosed -= OnAdmobInterstitialClosed;
             addMobInterstitial.Destroy();
+            addMobInterstitial = null;
         }
     }
 

@@ -93,7 +93,7 @@ public class FacebookController : MonoBehaviour
 
     void PostShareFeed()
     {
-        FB.FeedShare(string.Empty, new System.Uri(ShareLink), GameName, Discription, CompanyName, new System.Uri(ImageURL), string.Empty, OnHandleShareLinkResult);
+        FB.FeedShare(string.Empty, new System.Uri(ShareLink), GameName, Discription, CompanyName, string.IsNullOrEmpty(ImageURL) ? null : new System.Uri(ImageURL), string.Empty, OnHandleShareLinkResult);
     }
 
     #endregion

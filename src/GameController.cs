@@ -103,6 +103,8 @@ public class GameController : MonoBehaviour
 	{
 		HideIndicator ();
 		StopAllCoroutines ();
+		NodeScaling = false;
+		CurrentAnimator.Rebind ();
 		FreeAllNodes ();
 
 		// For Total Rows.

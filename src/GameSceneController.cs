@@ -25,7 +25,7 @@ public class GameSceneController : MonoBehaviour
     public AdReflectBtn SkipAdReflectBtn;
     public AdReflectBtn HintAdReflectBtn;
 
-    AdReflectType RequestAdBtn;
+    AdReflectType? RequestAdBtn;
     AdType RequestAdType = AdType.FullScreen;
 
     static int SuccessCount = 0; 
@@ -70,7 +70,7 @@ public class GameSceneController : MonoBehaviour
 
     protected void AdViewedListener(object sender, AdViewedEventArgs args)
     {
-        if (RequestAdType != args.CurrentAddType)
+        if (RequestAdType != args.CurrentAddType || args.CurrentViewedStatus == ViewedStatus.Failed)
         {
             return;
         }
@@ -98,6 +98,10 @@ public class GameSceneController : MonoBehaviour
                 Debug.Log("Iam here .... AdReflectType.Skip: ");
                 break;
         }
+
+        // The request is paid once; an ad shown later without a new request pays nothing.
+        RequestAdType = AdType.FullScreen;
+        RequestAdBtn = null;
     }
    
     void PurchaseProAction()

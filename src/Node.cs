@@ -258,7 +258,7 @@ public class Node:MonoBehaviour
 		LeftCell.Initalise ();
 		RightCell.Initalise ();
 		ChangeNode (CurrentNodeType);
-		GetComponent<BoxCollider2D> ().size = new Vector2(CurrentLevel.NodeHeight,CurrentLevel.NodeWidth);
+		GetComponent<BoxCollider2D> ().size = new Vector2(CurrentLevel.NodeWidth,CurrentLevel.NodeHeight);
 		ActivateCommonNode ();
 	}
 	

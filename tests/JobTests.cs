@@ -229,6 +229,7 @@ public class JobTests : GameTest
         Assert.False(AdControler.IsBannerAdShowing);
         Run("online", "wait 5");
         Assert.True(AdControler.IsBannerAdShowing);
+        Assert.True(AdControler.Instance.IsInterstitialAddsLoaded());
         Assert.Equal(-100f, Find<HUDTopBar>().HUDTop.anchoredPosition.y);
 
         PlayerPrefs.SetInt("SkipCount", 0);

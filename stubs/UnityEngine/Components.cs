@@ -144,7 +144,7 @@ namespace UnityEngine
     {
         /// <summary>The clips that the scene gives, by name (Animation) or trigger (Animator).</summary>
         public Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
-        private AnimationClip playing;
+        protected AnimationClip playing;
         private float startTime;
 
         protected void PlayClip(string name)
@@ -187,6 +187,13 @@ namespace UnityEngine
         {
             lastTrigger = name;
             PlayClip(name);
+        }
+
+        /// <summary>Back to the start: no trigger set and no clip playing.</summary>
+        public void Rebind()
+        {
+            lastTrigger = null;
+            playing = null;
         }
     }
 
