@@ -296,20 +296,20 @@ public class CurrentLevel : MonoBehaviour
 		CurrentLevel.ColCount = currentLevelData.ColCount;
 		CurrentLevel.TargetType = currentLevelData.TargetType;
 		CurrentLevel.DifficultyLevel = currentLevelData.DifficultyLevel;
-		CurrentLevel.GamePlayMode = ((!CurrentLevel.DefaultMode) ? GamePlayMode.Automatic : currentLevelData.GamePlayMode);
+		CurrentLevel.GamePlayMode = CurrentLevel.DefaultMode ? currentLevelData.GamePlayMode : GamePlayMode.Automatic;
 		CurrentLevel.IndicationCount = 0;
 		CurrentLevel.NodeDataList.Clear();
-		foreach (NodeData current in currentLevelData.NodeDataList)
+		foreach (NodeData nodeData in currentLevelData.NodeDataList)
 		{
-			CurrentLevel.IndicationCount += (int)current.SubNodeType;
-			CurrentLevel.NodeDataList.Add(current);
+			CurrentLevel.IndicationCount += (int)nodeData.SubNodeType;
+			CurrentLevel.NodeDataList.Add(nodeData);
 		}
 		if (CurrentLevel.GamePlayMode == GamePlayMode.Automatic)
 		{
 			CurrentLevel.LevelSolutionDataList.Clear();
-			foreach (LevelSolutionData current2 in currentLevelData.LevelSolutionDataList)
+			foreach (LevelSolutionData solutionData in currentLevelData.LevelSolutionDataList)
 			{
-				CurrentLevel.LevelSolutionDataList.Add(current2);
+				CurrentLevel.LevelSolutionDataList.Add(solutionData);
 			}
 		}
 		CurrentLevel.SolutionCount = currentLevelData.LevelSolutionDataList.Count;
@@ -319,47 +319,47 @@ public class CurrentLevel : MonoBehaviour
 	{
 		CurrentLevel.NodeVarientData = this.NodeVarientContainer.GetCurrentNodeVarientData(CurrentLevel.NodeVarient, CurrentLevel.RowCount, CurrentLevel.ColCount);
 		CurrentLevel.NodeVarient = CurrentLevel.NodeVarientData.NodeVarient;
-		Vector2 vector = default(Vector2);
-		vector.x = (float)CurrentLevel.ColCount * CurrentLevel.NodeVarientData.NodeWidth + (float)(CurrentLevel.ColCount - 1) * CurrentLevel.NodeVarientData.DeltaX;
-		vector.x *= -0.5f;
-		vector.x += CurrentLevel.NodeVarientData.NodeWidth * 0.5f;
-		vector.y = (float)CurrentLevel.RowCount * CurrentLevel.NodeVarientData.NodeHeight + (float)(CurrentLevel.RowCount - 1) * CurrentLevel.NodeVarientData.DeltaY;
-		vector.y *= 0.5f;
-		vector.y -= CurrentLevel.NodeVarientData.NodeHeight * 0.5f;
-		vector.y -= ConstantValue.BannerAddHeight / 2f;
-		CurrentLevel.StartPoint = vector;
+		Vector2 firstNodePos = Vector2.zero;
+		firstNodePos.x = CurrentLevel.ColCount * CurrentLevel.NodeVarientData.NodeWidth + (CurrentLevel.ColCount - 1) * CurrentLevel.NodeVarientData.DeltaX;
+		firstNodePos.x *= -0.5f;
+		firstNodePos.x += CurrentLevel.NodeVarientData.NodeWidth * 0.5f;
+		firstNodePos.y = CurrentLevel.RowCount * CurrentLevel.NodeVarientData.NodeHeight + (CurrentLevel.RowCount - 1) * CurrentLevel.NodeVarientData.DeltaY;
+		firstNodePos.y *= 0.5f;
+		firstNodePos.y -= CurrentLevel.NodeVarientData.NodeHeight * 0.5f;
+		firstNodePos.y -= ConstantValue.BannerAddHeight / 2f;
+		CurrentLevel.StartPoint = firstNodePos;
 		CurrentLevel.NodeWidth = CurrentLevel.NodeVarientData.NodeWidth;
 		CurrentLevel.NodeHeight = CurrentLevel.NodeVarientData.NodeHeight;
 		CurrentLevel.DeltaX = CurrentLevel.NodeVarientData.DeltaX;
 		CurrentLevel.DeltaY = CurrentLevel.NodeVarientData.DeltaY;
-		int num = 0;
-		float num2 = 0f;
+		int extraMoves = 0;
+		float secondsPerMove = 0f;
 		switch (CurrentLevel.DifficultyLevel)
 		{
 		case DifficultyLevel.Trainy:
-			num = 10;
-			num2 = 3f;
+			extraMoves = 10;
+			secondsPerMove = 3f;
 			break;
 		case DifficultyLevel.Simple:
-			num = 3;
-			num2 = 2.5f;
+			extraMoves = 3;
+			secondsPerMove = 2.5f;
 			break;
 		case DifficultyLevel.Medium:
-			num = 2;
-			num2 = 2f;
+			extraMoves = 2;
+			secondsPerMove = 2f;
 			break;
 		case DifficultyLevel.Hard:
-			num = 1;
-			num2 = 1.75f;
+			extraMoves = 1;
+			secondsPerMove = 1.75f;
 			break;
 		case DifficultyLevel.Extreme:
-			num = 0;
-			num2 = 1.5f;
+			extraMoves = 0;
+			secondsPerMove = 1.5f;
 			break;
 		}
-		CurrentLevel.TargetCount = CurrentLevel.SolutionCount + num;
-		CurrentLevel.TargetCount = ((CurrentLevel.TargetCount <= CurrentLevel.IndicationCount) ? CurrentLevel.TargetCount : CurrentLevel.IndicationCount);
-		CurrentLevel.TargetTime = (float)CurrentLevel.TargetCount * num2;
+		CurrentLevel.TargetCount = CurrentLevel.SolutionCount + extraMoves;
+		CurrentLevel.TargetCount = CurrentLevel.TargetCount <= CurrentLevel.IndicationCount ? CurrentLevel.TargetCount : CurrentLevel.IndicationCount;
+		CurrentLevel.TargetTime = CurrentLevel.TargetCount * secondsPerMove;
 	}
 
 	public static NodeData GetNodeData(int index)
@@ -387,14 +387,14 @@ public class CurrentLevel : MonoBehaviour
 		if (CurrentLevel.GamePlayMode == GamePlayMode.Default || CurrentLevel.GamePlayMode == GamePlayMode.Counter)
 		{
 			LevelStatus status = LevelStatus.UnLocked;
-			int num = CurrentLevel.TargetCount - CurrentLevel.SolutionCount;
-			int num2 = (int)((float)num * 0.33f);
-			int num3 = (int)((float)num * 0.66f);
-			if (CurrentLevel.PlayCount <= CurrentLevel.SolutionCount + num2)
+			int extraMoves = CurrentLevel.TargetCount - CurrentLevel.SolutionCount;
+			int threeStarMoves = (int)(extraMoves * 0.33f);
+			int twoStarMoves = (int)(extraMoves * 0.66f);
+			if (CurrentLevel.PlayCount <= CurrentLevel.SolutionCount + threeStarMoves)
 			{
 				status = LevelStatus.Star3;
 			}
-			else if (CurrentLevel.PlayCount <= CurrentLevel.SolutionCount + num3)
+			else if (CurrentLevel.PlayCount <= CurrentLevel.SolutionCount + twoStarMoves)
 			{
 				status = LevelStatus.Star2;
 			}
@@ -406,20 +406,20 @@ public class CurrentLevel : MonoBehaviour
 		}
 		if (CurrentLevel.GamePlayMode == GamePlayMode.Timmer)
 		{
-			LevelStatus status2 = LevelStatus.UnLocked;
+			LevelStatus status = LevelStatus.UnLocked;
 			if (CurrentLevel.PlayTime <= CurrentLevel.TargetTime * 0.7f)
 			{
-				status2 = LevelStatus.Star3;
+				status = LevelStatus.Star3;
 			}
 			else if (CurrentLevel.PlayTime <= CurrentLevel.TargetTime * 0.9f)
 			{
-				status2 = LevelStatus.Star2;
+				status = LevelStatus.Star2;
 			}
 			else
 			{
-				status2 = LevelStatus.Star1;
+				status = LevelStatus.Star1;
 			}
-			PlayerPrefData.SetLevelStatus(status2, CurrentLevel.LevelIndex);
+			PlayerPrefData.SetLevelStatus(status, CurrentLevel.LevelIndex);
 		}
 	}
 }
