@@ -33,7 +33,7 @@ public class CounterController : MonoBehaviour
 	{
 		CurrentLevel.PlayCount = 0;
 		this.Counter.sizeDelta = new Vector2(this.CounterWidth, this.CounterHeight);
-		this.SingleCountValue = this.CounterWidth / (float)CurrentLevel.TargetCount;
+		this.SingleCountValue = this.CounterWidth / CurrentLevel.TargetCount;
 		this.DecrementValue = this.SingleCountValue / 10f;
 		this.Counter.gameObject.SetActive(false);
 		this.TileColorRefresher.Refresh();
@@ -43,8 +43,8 @@ public class CounterController : MonoBehaviour
 	{
 		if (CurrentLevel.GameStatus == GameStatus.InGame && CurrentLevel.GamePlayMode == GamePlayMode.Counter)
 		{
-			float num = (float)(CurrentLevel.TargetCount - CurrentLevel.PlayCount) * this.SingleCountValue;
-			if (this.Counter.sizeDelta.x > num)
+			float movesLeftWidth = (CurrentLevel.TargetCount - CurrentLevel.PlayCount) * this.SingleCountValue;
+			if (this.Counter.sizeDelta.x > movesLeftWidth)
 			{
 				this.CurrentCounterValue = this.Counter.sizeDelta;
 				this.CurrentCounterValue.x -= this.DecrementValue;

@@ -41,13 +41,13 @@ public class DummyNode : MonoBehaviour
 		}
 		this.CurrentSprite.enabled = true;
 		base.gameObject.SetActive(true);
-		AnimationCurve curve = AnimationCurve.Linear(0f, fromPos.x, DummyNode.AnimationTime, toPos.x);
-		AnimationCurve curve2 = AnimationCurve.Linear(0f, fromPos.y, DummyNode.AnimationTime, toPos.y);
+		AnimationCurve curveX = AnimationCurve.Linear(0f, fromPos.x, DummyNode.AnimationTime, toPos.x);
+		AnimationCurve curveY = AnimationCurve.Linear(0f, fromPos.y, DummyNode.AnimationTime, toPos.y);
 		AnimationClip clip = this.CurrentAnimation.GetClip("DummyNode");
 		if (clip != null)
 		{
-			clip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", curve);
-			clip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", curve2);
+			clip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", curveX);
+			clip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", curveY);
 			this.CurrentAnimation.Play("DummyNode");
 		}
 	}

@@ -636,7 +636,7 @@ public class GameController : MonoBehaviour
 	{
 		if (FreeNodeList.Count == 0) 
 		{
-			Node newNode = Instantiate(NodeRef) as Node;
+			Node newNode = Instantiate(NodeRef);
 			newNode.transform.parent = ActiveNodeHeader;
 			return newNode;
 		} 

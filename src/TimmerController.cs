@@ -48,7 +48,7 @@ public class TimmerController : MonoBehaviour
 	{
 		if (CurrentLevel.GameStatus == GameStatus.InGame && CurrentLevel.GamePlayMode == GamePlayMode.Timmer) 
 		{
-			CurrentLevel.PlayTime += 1 * Time.deltaTime;
+			CurrentLevel.PlayTime += Time.deltaTime;
 			if(CurrentLevel.PlayTime >= CurrentLevel.TargetTime)
 			{
 				OnTimmerCompleteEvent(new EventArgs());
