@@ -11,10 +11,10 @@ public class CamaraController : MonoBehaviour
 
     void Awake()
     {
-        var device_width = Screen.width;
-        var adjusted_height = FixedScreenWidth / device_width;
-        var adjusted_width = Screen.height * adjusted_height;
-        var positive_size = adjusted_width / 2.0f / 100.0f;
-        Camera.main.orthographicSize = positive_size;
+        var deviceWidth = Screen.width;
+        var scale = FixedScreenWidth / deviceWidth;
+        var adjustedHeight = Screen.height * scale;
+        var orthographicSize = adjustedHeight / 2.0f / 100.0f;
+        Camera.main.orthographicSize = orthographicSize;
     }
 }

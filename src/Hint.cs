@@ -10,7 +10,7 @@ public class Hint : MonoBehaviour {
     public Sprite YellowSprite;
     public Sprite PinkSprite;
 
-    public void Show(Vector3 currentPos, Vector3 directionVector, NodeType nodeType)
+    public void Show(Vector3 fromPos, Vector3 toPos, NodeType nodeType)
     {
         switch (nodeType)
         {
@@ -23,8 +23,8 @@ public class Hint : MonoBehaviour {
         CurrentSprite.enabled = true;
         gameObject.SetActive(true);
 
-        AnimationCurve curveX = AnimationCurve.EaseInOut(0.0f, currentPos.x, 1.0f, directionVector.x);
-        AnimationCurve curveY = AnimationCurve.EaseInOut(0.0f, currentPos.y, 1.0f, directionVector.y);
+        AnimationCurve curveX = AnimationCurve.EaseInOut(0.0f, fromPos.x, 1.0f, toPos.x);
+        AnimationCurve curveY = AnimationCurve.EaseInOut(0.0f, fromPos.y, 1.0f, toPos.y);
         string clipName = "HintIndicator";
         AnimationClip animationClip = CurrentAnimation.GetClip(clipName);
 
