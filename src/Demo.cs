@@ -32,8 +32,8 @@ public class Demo : MonoBehaviour
         {
             int currentValue = (int)nodeMergeType;
 
-            // Next stops stepping at 15, so from 15 it stays on 15.
-            if (currentValue < 15)
+            // Next stops stepping at the last merge type, so from TopBottomLeftRight it stays there.
+            if (currentValue < (int)NodeMergeType.TopBottomLeftRight)
             {
                 currentValue++;
             }

@@ -25,15 +25,15 @@ public static class PlayerPrefData
     }
 
     /// <summary>
-    /// Adds the rise above the larger of prevStatus and 2: 3 to 5 adds 2, 1 to 4 adds 2, and
-    /// statuses below 3 add nothing.
+    /// Adds the rise above the larger of prevStatus and Star0 (2): 3 to 5 adds 2, 1 to 4 adds 2,
+    /// and statuses below Star1 (3) add nothing.
     /// </summary>
     public static void UpdateTotalStar(int prevStatus, int currentStatus)
     {
         
-        if(currentStatus >= 3)
+        if(currentStatus >= (int)LevelStatus.Star1)
         {
-            var total = prevStatus >= 2 ? currentStatus - prevStatus : currentStatus - 2;
+            var total = prevStatus >= (int)LevelStatus.Star0 ? currentStatus - prevStatus : currentStatus - (int)LevelStatus.Star0;
             total = total >= 0 ? total : 0;
             var prevTotal = GetTotalStar();
             prevTotal += total;
@@ -49,7 +49,7 @@ public static class PlayerPrefData
 
     public static LevelStatus GetLevelStatus(int levelIndex)
     {
-        return (LevelStatus)PlayerPrefs.GetInt(LevelStatusValue + levelIndex, 0);
+        return (LevelStatus)PlayerPrefs.GetInt(LevelStatusValue + levelIndex, (int)LevelStatus.Locked);
     }
     public static void SetLevelStatus(LevelStatus currentStatus, int levelIndex)
     {
@@ -62,18 +62,18 @@ public static class PlayerPrefData
         }
 
         // A first win opens the level after this one; a status already saved there is kept.
-        if (prevStatus == 1 && (int)currentStatus > 1)
+        if (prevStatus == (int)LevelStatus.UnLocked && currentStatus > LevelStatus.UnLocked)
         {
             var nextIndex = levelIndex + 1;
             SetLastLockedLevelIndex(nextIndex);
             if (GetLevelStatus(nextIndex) == LevelStatus.Locked)
             {
-                PlayerPrefs.SetInt(LevelStatusValue + nextIndex, 1);
+                PlayerPrefs.SetInt(LevelStatusValue + nextIndex, (int)LevelStatus.UnLocked);
             }
         }
 
         // Only logs; a level with no saved status still gets the higher status stored above.
-        if (prevStatus == 0)
+        if (prevStatus == (int)LevelStatus.Locked)
         {
             Debug.Log("Previous Status is locked .. Please Chek It. May be Bug");
         }
