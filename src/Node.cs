@@ -38,13 +38,9 @@ public class Node:MonoBehaviour
 	
 	public Sprite BlockSprite;
 	
-	public static event Action<int,int,InteractionType> NodeInteractionEvent = (a,b,x)=>{
-	            		    
-			            		};
+	public static event Action<int,int,InteractionType> NodeInteractionEvent = (a,b,x)=>{};
 	
-	public static event Action<InteractionType> NodeTouchEvent = (a)=>{
-	            		    
-			            		};
+	public static event Action<InteractionType> NodeTouchEvent = (a)=>{};
 	            	
 	public static List<SubNode> SubNodeFreeList = new List<SubNode>();
 	
