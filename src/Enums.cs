@@ -1,41 +1,4 @@
 #pragma warning disable 1591
-namespace GoogleMobileAds.Api
-{
-    /// <summary>
-    /// AdPosition specifies where the adView will be shown.
-    /// </summary>
-    public enum AdPosition
-    {
-        /// <summary>
-        /// Explicit values from 0 to 6 keep each position's integer fixed.
-        /// </summary>
-        Top = 0,
-        Bottom = 1,
-        TopLeft = 2,
-        TopRight = 3,
-        BottomLeft = 4,
-        BottomRight = 5,
-        Center = 6
-    }
-
-    /// <summary>
-    /// Gender specifies the user's gender.
-    /// </summary>
-    public enum Gender
-    {
-        Unknown = 0,
-        Male = 1,
-        Female = 2,
-    }
-
-    public enum NativeAdType
-    {
-        CustomTemplate = 0
-    }
-}
-#pragma warning restore 1591
-
-#pragma warning disable 1591
 public enum AdReflectType
 {
     Skip,Hint
