@@ -270,9 +270,7 @@ public enum FBRequestStatusLog
     FBShareErrorUnKnown,
     NoInternetConnection
 }
-#pragma warning restore 1591
 
-#pragma warning disable 1591
 public enum GameVersion
 {
     Free, Pro
