@@ -1,5 +1,5 @@
 /*
- * The rules, branches and error paths that the jobs rest on and their tests leave open: saved
+ * The rules, branches and error paths that the features rest on and their tests leave open: saved
  * progress, a level's targets and stars, the node size chosen, the end checks' order, and the
  * swipes that do nothing.
  */

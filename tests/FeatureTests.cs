@@ -1,5 +1,5 @@
 /*
- * One test a job of ../shared/JOBS.md, each through the game as the example host starts and
+ * One test for each thing the game does, each through the game as the example host starts and
  * drives it.
  */
 using System;
@@ -11,7 +11,7 @@ using UnityEngine.Purchasing.Extension;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class JobTests : GameTest
+public class FeatureTests : GameTest
 {
     [Fact]
     public void LaunchSeedsProgressKeepsTheServicesAndGoesHome()
