@@ -118,14 +118,14 @@ public class AudioPlayerController : MonoBehaviour
         if (audioClipInfo != null)
         {
             // Only the first playing source with this name is stopped.
-            var clip = PlayingAudioSourceList.Find(item => item.AudioClipInfo.AudioClipName == audioClipName);
-            if (clip == null)
+            var playingSource = PlayingAudioSourceList.Find(item => item.AudioClipInfo.AudioClipName == audioClipName);
+            if (playingSource == null)
             {
                 Debug.Log("AudioController:-  " + audioClipName.ToString() + "    Not In Playing List");
                 return;
             }
             // Stopping now lets the RefreshPool call below move this source to the free list.
-            clip.RefreshExtAudioSource();
+            playingSource.RefreshExtAudioSource();
             RefreshPool();
             Debug.Log("AudioController:-  " + audioClipName.ToString() + "  Stoped");
         }

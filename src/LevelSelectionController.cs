@@ -23,11 +23,11 @@ public class LevelSelectionController : MonoBehaviour {
 
 	private void Start()
 	{
-		int levelNumber = 0;
+		int levelIndex = 0;
 		foreach (IndivitualLevel item in IndivitualLevelList) 
 		{
 			// The first entry in the list becomes index 0, shown as level 1.
-			item.LevelIndex = levelNumber++;
+			item.LevelIndex = levelIndex++;
 			item.Initalise ();
 		}
 		IndivitualLevel.LevelBtnClickedEvent +=	LevelBtnClickedEventListener;

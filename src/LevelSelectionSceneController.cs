@@ -13,10 +13,10 @@ public class LevelSelectionSceneController : MonoBehaviour {
 	public List<IndivitualLevel> IndivitualLevelList;
 	private void Start()
 	{
-		int levelNumber = 0;
+		int levelIndex = 0;
 		foreach (IndivitualLevel item in IndivitualLevelList) 
 		{
-			item.LevelIndex = levelNumber++;
+			item.LevelIndex = levelIndex++;
 			item.Initalise ();
 		}
 		IndivitualLevel.LevelBtnClickedEvent +=	LevelBtnClickedEventListener;
