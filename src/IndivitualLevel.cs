@@ -74,7 +74,7 @@ public class IndivitualLevel : MonoBehaviour {
 		// Zero-based index 11 is level 12: the tens digit 12/10 = 1 and the ones digit 12%10 = 2
 		// select sprites 1 and 2. With ten sprites this covers levels 1 to 99, and level 5 shows a
 		// leading 0.
-		LevelNumber1.sprite = NumberImageSet [(int)(levelNumber / 10)];
+		LevelNumber1.sprite = NumberImageSet [levelNumber / 10];
 		LevelNumber2.sprite = NumberImageSet [levelNumber % 10];
 
 
