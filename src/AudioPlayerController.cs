@@ -146,7 +146,7 @@ public class AudioPlayerController : MonoBehaviour
     {
         // Only playing sources are muted here; reused sources pick up the stored setting in
         // PlayAudioClip.
-        PlayerPrefs.SetInt(IsSoundMuteValue, BoolValue.True.GetHashCode());
+        PlayerPrefs.SetInt(IsSoundMuteValue, (int)BoolValue.True);
         foreach (ExtAudioSource item in PlayingAudioSourceList)
         {
             item.AudioSource.mute = true;
@@ -156,7 +156,7 @@ public class AudioPlayerController : MonoBehaviour
 
     public void UnMuteAudio()
     {
-        PlayerPrefs.SetInt(IsSoundMuteValue, BoolValue.False.GetHashCode());
+        PlayerPrefs.SetInt(IsSoundMuteValue, (int)BoolValue.False);
         foreach (ExtAudioSource item in PlayingAudioSourceList)
         {
             item.AudioSource.mute = false;
@@ -167,7 +167,7 @@ public class AudioPlayerController : MonoBehaviour
     public BoolValue IsSoundMute()
     {
         // Defaults to False when nothing is stored, so sound starts unmuted.
-        return (BoolValue)PlayerPrefs.GetInt(IsSoundMuteValue, BoolValue.False.GetHashCode());
+        return (BoolValue)PlayerPrefs.GetInt(IsSoundMuteValue, (int)BoolValue.False);
     }
 }
 
