@@ -27,29 +27,29 @@ public class CenterSprite : MonoBehaviour
 
     /// <summary>
     /// All four masks are switched off first, so a mask left on by an earlier call never stays
-    /// active; quaderent must be 1 to 4, since only those values select a mask.
+    /// active; quadrant must be 1 to 4, since only those values select a mask.
     /// </summary>
-    public void Initalise(int nodeIndex, int quaderent)
+    public void Initalise(int nodeIndex, int quadrant)
     {
         Mask1.gameObject.SetActive(false);
         Mask2.gameObject.SetActive(false);
         Mask3.gameObject.SetActive(false);
         Mask4.gameObject.SetActive(false);
 
-        SpriteMask selectedRefPoind = null;
-        switch (quaderent)
+        SpriteMask selectedMask = null;
+        switch (quadrant)
         {
-            case 1: selectedRefPoind = Mask1; break;
-            case 2: selectedRefPoind = Mask2; break;
-            case 3: selectedRefPoind = Mask3; break;
-            case 4: selectedRefPoind = Mask4; break;
+            case 1: selectedMask = Mask1; break;
+            case 2: selectedMask = Mask2; break;
+            case 3: selectedMask = Mask3; break;
+            case 4: selectedMask = Mask4; break;
         }
 
         // Node index 3 gives sorting order 12, so consecutive nodes sit four orders apart.
         var currentSortingValue = nodeIndex * 4;
         CurrentRender.sortingOrder = currentSortingValue;
-        selectedRefPoind.frontSortingOrder = currentSortingValue;
-        selectedRefPoind.gameObject.SetActive(true);
+        selectedMask.frontSortingOrder = currentSortingValue;
+        selectedMask.gameObject.SetActive(true);
         this.gameObject.SetActive(true);
     }
 

@@ -77,10 +77,10 @@ public class UIController : MonoBehaviour {
 		}
 	}
 
-	public void ShowScreen(MyScreen controllerType)
+	public void ShowScreen(MyScreen screen)
 	{
 		UIScreenController DesireScreen = null;
-		switch (controllerType) 
+		switch (screen) 
 		{
 		case MyScreen.HUD:
 			DesireScreen = HUDScreen;
